@@ -150,27 +150,35 @@ public class CasinoController : MonoBehaviour {
     public void Close()
     {
         casinoPanel.gameObject.SetActive(false);
+        if (OnLeaveCasino != null)
+        {
+            OnLeaveCasino();
+        }
     }
 
     public void AddRate()
     {
-        if(rate < maxRate)
+        if(rate + 25 <= maxRate)
         {
-            // Steps of 25 can pass maxRate. With max 490, a rate of 475 becomes 500.
             rate += 25;
         }
 
-        // Raised without a null check, so a listener must be subscribed.
-        OnChangeRate(rate);
+        if (OnChangeRate != null)
+        {
+            OnChangeRate(rate);
+        }
     }
 
     public void RemoveRate()
     {
-        if(rate > minRate)
+        if(rate - 25 >= minRate)
         {
             rate -= 25;
         }
-        OnChangeRate(rate);
+        if (OnChangeRate != null)
+        {
+            OnChangeRate(rate);
+        }
     }
 
     public void GetBonus()
