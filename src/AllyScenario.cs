@@ -17,12 +17,11 @@ public class AllyScenario : MonoBehaviour {
                 if(script != this)
                 script.enabled = false;
             }
+
+            // ThirdPersonCharacter is on for one second, and then DisableTPC switches it off.
+            GetComponent<ThirdPersonCharacter>().enabled = true;
+            Invoke("DisableTPC", 1);
         }
-        
-        // This runs whatever the quest ID. ThirdPersonCharacter is on for one second, and then
-        // DisableTPC switches it off.
-        GetComponent<ThirdPersonCharacter>().enabled = true;
-        Invoke("DisableTPC", 1);
     }
 
     /// <summary>

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class CharParameters : MonoBehaviour {
+
+	public static CharParameters inst;
+
+	private void Awake()
+	{
+		inst = this;
+	}
+}
