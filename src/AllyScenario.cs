@@ -49,10 +49,10 @@ public class AllyScenario : MonoBehaviour {
     {
     }
 
-    private void GTAQuestSystem_OnQuestCompleted(bool obj)
+    private void GTAQuestSystem_OnQuestCompleted(bool success)
     {
         // Only a successful completion while quest 9 is current restores behaviours and physics.
-        if (obj && GTAQuestSystem.inst.CurrentQuestID == 9)
+        if (success && GTAQuestSystem.inst.CurrentQuestID == 9)
         {
             MonoBehaviour[] scripts = GetComponents<MonoBehaviour>();
             foreach (var script in scripts)
